@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class JoyPauseButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+{
+    [HideInInspector]
+    public bool pressdPause;
+
+    public void OnPointerDown(PointerEventData eventData)
+    {
+        pressdPause = true;
+    }
+
+    public void OnPointerUp(PointerEventData eventData)
+    {
+        pressdPause = false;
+    }
+}
