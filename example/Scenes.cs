@@ -358,7 +358,7 @@ public static class Scenes
         Pickup<Component>(90, 1, layer: 15).name = "OneUp";
         Box(Make("CheckPoint", 95, 1, 0, tag: "CheckPoint"), 1, 2, 1, 0, true);
         Ladder(100);
-        Rope(110, 3.5f);
+        Rope(110, 4.2f);
         Path<FollowPath>("Platform", 120, 1, 130, 1);
         Path<FollowPath_Rb>("PlatformRb", 140, 1, 140, 5);
         Traces(3);
