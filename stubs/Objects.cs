@@ -19,8 +19,8 @@ namespace UnityEngine
         public override bool Equals(object o) => o is Object other && this == other;
         public override int GetHashCode() => base.GetHashCode();
 
-        public static void Destroy(Object obj) => Engine.Destroy(obj, 0, false);
-        public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t, true);
+        public static void Destroy(Object obj) => Engine.Destroy(obj, 0);
+        public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
 
         public static Object Instantiate(Object original) => Engine.Instantiate(original, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
