@@ -107,7 +107,8 @@ public static class Scenes
         Box(c.ground, 440, 1, 10);
         c.camera = Make("Main Camera", playerX, 3, -12.85f, tag: "MainCamera");
         c.camera.AddComponent<Camera>();
-        Audio(c.camera, "music", 600);
+        // The music plays as the scene loads.
+        Audio(c.camera, "music", 600).Play();
 
         var gm = Make("GameManager");
         c.manager = Add<GameManager>(gm, ("healthText", Text("HealthText")), ("healthBar", Make("HealthBar").AddComponent<Image>()),
@@ -309,6 +310,8 @@ public static class Scenes
     {
         var g = Enemy("Dragon", x, -0.5f, 3, false);
         g.transform.localPosition = new Vector3(x, -0.5f, 1);
+        // Turned to yaw 90, the box's x is its depth: 3 reaches the player's bullets at z 0.
+        g.GetComponent<BoxCollider>().size = new Vector3(3, 2, 1);
         g.GetComponent<BoxCollider>().center = new Vector3(0, 2, 0);
         g.transform.GetChild(3).gameObject.SetActive(false);
         var door = Make("Door", x + 30, 2);
@@ -366,8 +369,9 @@ public static class Scenes
         Pendulum<PendulumNew>(160, 8);
         Mage(180);
         Ghost(190, 200);
-        Waypoints<WayPointsFirst>("WayPointsFirst", 0, 215, 6, 230, 6, 245, 6);
-        Goblin(205, 6);
+        // Low enough that the player's shots (muzzle 1.3 up, about 3.5 at the top of a jump) meet its box.
+        Waypoints<WayPointsFirst>("WayPointsFirst", 0, 215, 1.4f, 230, 1.4f, 245, 1.4f);
+        Goblin(205, 1.4f);
         Waypoints<WayPointSecond>("WayPointSecond", 1, 260, -0.5f, 290, -0.5f);
         Dragon(255, c.player.gameObject);
         var shooter = Make("EnemyShooter", 300, 0);
