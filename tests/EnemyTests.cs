@@ -163,7 +163,6 @@ public class EnemyTests : GameTest
         var c = Level(more: _ => cannon = Scenes.Cannon(5, 1));
         var sound = cannon.GetComponent<AudioSource>();
         Engine.Step(1.9f);
-        Assert.True(cannon.enabled);
         GameObject ball = Active("CannonBall(Clone)");
         Assert.InRange(At(ball.transform).x, 4, 5);
         Assert.True(sound.isPlaying);
@@ -175,5 +174,8 @@ public class EnemyTests : GameTest
         c.player.GetComponent<Rigidbody>().position = new Vector3(100, 0, 0);
         Engine.Step(0.1f);
         Assert.False(cannon.enabled);
+        c.player.GetComponent<Rigidbody>().position = Vector3.zero;
+        Engine.Step(0.1f);
+        Assert.True(cannon.enabled);
     }
 }

@@ -14,6 +14,7 @@ public class MenuTests : GameTest
         var c = Level();
         var music = c.camera.GetComponent<AudioSource>();
         Engine.Step(0.1f);
+        Assert.True(music.isPlaying);
         c.pause.Toogle();
         Assert.True(c.uiPause.activeSelf);
         Assert.Equal(0, Time.timeScale);

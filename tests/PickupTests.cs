@@ -54,13 +54,20 @@ public class PickupTests : GameTest
     public void ClockTogglesIsPassedAndGoes()
     {
         GameObject clock = null;
-        Level(more: _ => clock = Scenes.Pickup<ClockScript>(0));
+        var c = Level(more: _ =>
+        {
+            clock = Scenes.Pickup<ClockScript>(0);
+            Scenes.Pickup<ClockScript>(5);
+        });
         Engine.Step(0.1f);
         Assert.True(ClockScript.isPassed);
         Assert.NotNull(clock.GetComponent<AudioSource>().lastPlayed);
         Assert.False(clock.GetComponent<MeshRenderer>().enabled);
         Engine.Step(1);
         Assert.True(clock == null);
+        c.player.GetComponent<Rigidbody>().position = new Vector3(5, 0, 0);
+        Engine.Step(0.1f);
+        Assert.False(ClockScript.isPassed);
     }
 
     [Fact]

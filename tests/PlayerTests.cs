@@ -160,6 +160,7 @@ public class PlayerTests : GameTest
         bool seenOn = false, seenOff = false;
         for (int i = 0; i < 20; i++)
         {
+            if (i == 10) Shot(new Vector3(0, 1, 0), 8);
             Engine.Step(0.05f);
             seenOn |= body.enabled;
             seenOff |= !body.enabled;
@@ -196,6 +197,7 @@ public class PlayerTests : GameTest
         Assert.Equal("x00", c.manager.textLife.text);
         Assert.InRange(c.fader.img.color.a, 0.5f, 1);
 
+        Assert.True(c.camera.GetComponent<AudioSource>().isPlaying);
         Input.SetAxis("Horizontal", 1);
         Engine.Step(1);
         Input.SetAxis("Horizontal", 0);
