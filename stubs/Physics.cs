@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse, VelocityChange }
 
     public class Rigidbody : Component
     {
@@ -22,8 +22,7 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            pushed += mode == ForceMode.Force ? force * 0.02f / mass : mode == ForceMode.Acceleration ? force * 0.02f
-                : mode == ForceMode.Impulse ? force / mass : force;
+            pushed += mode == ForceMode.Force ? force * 0.02f / mass : mode == ForceMode.Impulse ? force / mass : force;
         }
 
         // Also turns the body by the torque (point - position) x force, inertia 1.
@@ -31,7 +30,7 @@ namespace UnityEngine
         {
             AddForce(force, mode);
             Vector3 torque = Vector3.Cross(point - position, force);
-            turned += mode == ForceMode.Force || mode == ForceMode.Acceleration ? torque * 0.02f : torque;
+            turned += mode == ForceMode.Force ? torque * 0.02f : torque;
         }
     }
 
@@ -77,9 +76,7 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public Collider collider;
         public Rigidbody rigidbody;
-        public Transform transform;
     }
 
     public class HingeJoint : Component
@@ -93,7 +90,6 @@ namespace UnityEngine
         public Vector3 point;
         public float distance;
         public Collider collider;
-        public Transform transform => collider.transform;
     }
 
     public static class Physics
@@ -187,10 +183,7 @@ namespace UnityEngine
             bool trigger = a.isTrigger || b.isTrigger;
             foreach (var (self, other) in new[] { (a, b), (b, a) })
             {
-                object arg = trigger ? (object)other : new Collision
-                {
-                    gameObject = other.gameObject, collider = other, rigidbody = other.body, transform = other.transform
-                };
+                object arg = trigger ? (object)other : new Collision { gameObject = other.gameObject, rigidbody = other.body };
                 self.gameObject.Message((trigger ? "OnTrigger" : "OnCollision") + phase, arg);
             }
         }
