@@ -85,11 +85,9 @@ namespace UnityEngine
         internal Vector3? offset;
     }
 
+    // What a ray hit: the scripts only pass it, so it holds nothing.
     public struct RaycastHit
     {
-        public Vector3 point;
-        public float distance;
-        public Collider collider;
     }
 
     public static class Physics
@@ -194,13 +192,12 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, float maxDistance, int layerMask) =>
             Raycast(ray.origin, ray.direction, out _, maxDistance, layerMask);
 
-        // The nearest box the ray enters within maxDistance, triggers too; a box that holds the
+        // Whether the ray enters a box within maxDistance, triggers too; a box that holds the
         // origin is not hit.
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask = ~(1 << 2))
         {
             hitInfo = default;
             Vector3 dir = direction.normalized;
-            float best = float.MaxValue;
             foreach (var box in Live.Where(g => (layerMask & 1 << g.layer) != 0)
                 .SelectMany(g => g.components.OfType<BoxCollider>()).Where(c => c.enabled))
             {
@@ -219,13 +216,9 @@ namespace UnityEngine
                     enter = Math.Max(enter, Math.Min(t1, t2));
                     exit = Math.Min(exit, Math.Max(t1, t2));
                 }
-                if (enter > exit || exit <= 1e-3f || enter < -1e-3f) continue;
-                float distance = Math.Max(enter, 0);
-                if (distance > maxDistance || distance >= best) continue;
-                best = distance;
-                hitInfo = new RaycastHit { point = origin + dir * distance, distance = distance, collider = box };
+                if (enter <= exit && exit > 1e-3f && enter >= -1e-3f && enter <= maxDistance) return true;
             }
-            return best <= maxDistance;
+            return false;
         }
     }
 }
