@@ -311,8 +311,9 @@ public static class Scenes
         var g = Enemy("Dragon", x, -0.5f, 3, false);
         g.transform.localPosition = new Vector3(x, -0.5f, 1);
         // Turned to yaw 90, the box's x is its depth: 3 reaches the player's bullets at z 0.
-        g.GetComponent<BoxCollider>().size = new Vector3(3, 2, 1);
-        g.GetComponent<BoxCollider>().center = new Vector3(0, 2, 0);
+        var box = g.GetComponent<BoxCollider>();
+        box.size = new Vector3(3, 2, 1);
+        box.center = new Vector3(0, 2, 0);
         g.transform.GetChild(3).gameObject.SetActive(false);
         var door = Make("Door", x + 30, 2);
         door.AddComponent<Animator>();
