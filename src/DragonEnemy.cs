@@ -30,7 +30,7 @@ public class DragonEnemy : MonoBehaviour
     WaitForSeconds delay;
 
     public GameObject Door;
-    static Animator anim;
+    Animator anim;
     AudioSource dragonSourceAudio;
     [SerializeField] AudioClip fireAudio;
     bool playAudio;
@@ -53,8 +53,7 @@ public class DragonEnemy : MonoBehaviour
         
         delay = new WaitForSeconds(3);
 
-        // Door's Animator is stored in a static field, so every DragonEnemy shares the last one
-        // assigned; the death branch opens whichever door was set last.
+        // Each dragon keeps its own door's Animator; the death branch opens that door.
         anim = Door.GetComponent<Animator>();
         dragonSourceAudio = GetComponent<AudioSource>();
     }

@@ -53,7 +53,7 @@ public class Enemy1 : MonoBehaviour
     Rigidbody rbSword;
 
     [Header("ANIMATOR")]
-    static Animator anim;
+    Animator anim;
 
     [Header("ObjtsToInstantiate")]
     public GameObject[] objToInst;
