@@ -112,7 +112,8 @@ public class BerryMovement : MonoBehaviour
 
     {
 
-        if (collision.gameObject.layer == LayerMask.NameToLayer("Bullets") )
+        // A dying berry (health at or below zero) takes no more hits, so EnemyDead runs once.
+        if (collision.gameObject.layer == LayerMask.NameToLayer("Bullets") && health > 0)
 
         {
 
@@ -133,8 +134,6 @@ public class BerryMovement : MonoBehaviour
 
             healthBar.fillAmount = health / starthealth;
 
-            // Each later bullet hit while health is at or below zero calls EnemyDead again and
-            // schedules further Invokes.
             if (health <= 0)
 
                 EnemyDead();

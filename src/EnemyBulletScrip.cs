@@ -4,19 +4,25 @@ public class EnemyBulletScrip : MonoBehaviour
 {
     Rigidbody Robj1;
     public float speed = 1f;
+    float direzione;
  
     void Start()
     {
         Robj1 = GetComponent<Rigidbody>();
     }
+    void OnEnable()
+    {
+        // The facing is taken from Enemy1's static one when the bullet is fired, so a later turn
+        // does not reverse it in flight.
+        direzione = Enemy1.direzione;
+    }
     void FixedUpdate()
     {
-      // Reads Enemy1's static facing every physics step; values other than 1 or -1 keep the last
-      // velocity.
-      if(Enemy1.direzione == 1){
+      // Values of direzione other than 1 or -1 keep the last velocity.
+      if(direzione == 1){
           Robj1.velocity = new Vector3(speed * 1f, 0, 0);
       }
-      else if(Enemy1.direzione == -1){
+      else if(direzione == -1){
         Robj1.velocity = new Vector3(speed * -1f, 0, 0);
       }
     }   

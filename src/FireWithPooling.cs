@@ -24,6 +24,7 @@ public class FireWithPooling : MonoBehaviour
 
     float retardFireTime;
     WaitForSeconds delay;
+    bool wasPressedFire;
 
     private void Start()
     {
@@ -36,13 +37,14 @@ public class FireWithPooling : MonoBehaviour
 
     void Update()
     {
-        // The fire button must exist in the scene or this dereference fails; each press queues a
-        // shot delayed 0.2 s.
-        if (Input.GetKeyDown(KeyCode.LeftControl) || joyFireButton.pressedFire )
+        // The fire button must exist in the scene or this dereference fails; each press of the key
+        // or the touch button queues a shot delayed 0.2 s.
+        if (Input.GetKeyDown(KeyCode.LeftControl) || (joyFireButton.pressedFire && !wasPressedFire))
         {
             StartCoroutine("CoFireRight");
 
         }
+        wasPressedFire = joyFireButton.pressedFire;
     }
 
     public void FireRight()

@@ -8,6 +8,7 @@ public class LeftFireWithPooling : MonoBehaviour
 
     float retardFireTime;
     WaitForSeconds delay;
+    bool wasPressedFire;
 
     private void Start()
     {
@@ -20,12 +21,14 @@ public class LeftFireWithPooling : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.LeftControl) || joyFireButton.pressedFire)
+        // The touch button fires once per press, as the key does with GetKeyDown.
+        if (Input.GetKeyDown(KeyCode.LeftControl) || (joyFireButton.pressedFire && !wasPressedFire))
         {
             // Uses the same input as the right-side shooter, so both fire on one press.
             StartCoroutine("CoFireLeft");
 
         }
+        wasPressedFire = joyFireButton.pressedFire;
     }
 
     void FireLeft()

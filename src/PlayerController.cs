@@ -862,7 +862,7 @@ public class PlayerController : MonoBehaviour
 
             PanelDieRespawn.SetActive(false);
 
-            sceneFader.FadeToBlack();
+            sceneFader.FadeToTransparent();
 
             isRespawning = false;
 

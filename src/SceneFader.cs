@@ -95,20 +95,19 @@ public class SceneFader : MonoBehaviour
  
 
     /// <summary>
-    /// Identical to FadeIn: it goes from curve(1) to curve(0), so the name reflects the curve's
-    /// shape, not the direction of t.
+    /// Like FadeOut without the load: from curve(0) to curve(1), ending black.
     /// </summary>
     IEnumerator FadeToBlackCo()
 
     {
 
-        float t = 1f;
+        float t = 0f;
 
-        while (t > 0f)
+        while (t < 1f)
 
         {
 
-            t -= Time.deltaTime;
+            t += Time.deltaTime;
 
             float alpha = curve.Evaluate(t);
 
@@ -126,13 +125,13 @@ public class SceneFader : MonoBehaviour
 
     {
 
-        float t = 0f;
+        float t = 1f;
 
-        while (t < 1f)
+        while (t > 0f)
 
         {
 
-            t += Time.deltaTime;
+            t -= Time.deltaTime;
 
             float alpha = curve.Evaluate(t);
 
