@@ -3,7 +3,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Pause toggle, plus ads that must finish before a retry or a return to the menu.
+/// Pause toggle, plus an ad shown before a retry or a return to the menu.
 /// </summary>
 public class PauseMenu : MonoBehaviour {
 
@@ -85,12 +85,13 @@ public class PauseMenu : MonoBehaviour {
     //Mostra l'Adv incentivato quando finisce ritorna al Menu
     public void ShowRewardedAdMenu()
     {
-        // If the ad is not ready nothing happens: no scene change, and the menu stays paused.
+        // If the ad is not ready the game goes on as after a failed ad.
         if (Advertisement.IsReady("rewardedVideo"))
         {
             var options = new ShowOptions { resultCallback = HandleShowResultMenu };
             Advertisement.Show("rewardedVideo", options);
         }
+        else HandleShowResultMenu(ShowResult.Failed);
     }
 
     //Mostra Adv video e ritorna su scena attiva
@@ -102,6 +103,7 @@ public class PauseMenu : MonoBehaviour {
             var options = new ShowOptions { resultCallback = HandleShowResultRetry };
             Advertisement.Show("video", options);
         }
+        else HandleShowResultRetry(ShowResult.Failed);
     }
 
     //Funzione che va a destinazione se clicco sul'ADV
@@ -120,13 +122,13 @@ public class PauseMenu : MonoBehaviour {
                         // Reset only on the menu path; retry leaves it as is.
                         LoadLv1.LvlToload = 0;
                         break;
-                // Skipped or failed ads leave the game paused on the menu with time stopped.
+                // Skipped or failed ads go on to the menu too, so the game is not left paused.
                 case ShowResult.Skipped:
 
-                        break;
+                        goto case ShowResult.Finished;
                 case ShowResult.Failed:
 
-                        break;
+                        goto case ShowResult.Finished;
         }
     }
 
@@ -136,7 +138,7 @@ public class PauseMenu : MonoBehaviour {
         switch (result)
         {
 
-            // Only a finished ad reloads the scene, by its build index.
+            // Whatever the ad's result, the scene reloads by its build index.
             case ShowResult.Finished:
                 //Metto il tempo che passa sta fermo
                 Time.timeScale = 1;
@@ -145,10 +147,10 @@ public class PauseMenu : MonoBehaviour {
                 break;
             case ShowResult.Skipped:
 
-                        break;
+                        goto case ShowResult.Finished;
             case ShowResult.Failed:
 
-                        break;
+                        goto case ShowResult.Finished;
         }
     }
 }
