@@ -32,9 +32,9 @@ public class LeftNOPS : MonoBehaviour
         pooledObjects = new List<GameObject>();
         for (int i = 0; i < pooledAmount; i++)
         {
-            // Changes the prefab's name on every loop pass, so later copies get a longer name.
-            objInstantiate.name += pooledAmount;
+            // Names the copy after the prefab with pooledAmount appended; the prefab keeps its name.
             GameObject obj = (GameObject)Instantiate(objInstantiate);
+            obj.name = objInstantiate.name + pooledAmount;
             obj.SetActive(false);
             pooledObjects.Add(obj);
         }

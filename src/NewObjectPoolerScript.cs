@@ -56,14 +56,13 @@ public sealed class NewObjectPoolerScript : MonoBehaviour
 
         pooledObjects = new List<GameObject>();
 
-        // Each pass appends pooledAmount to the prefab's own name, so the name grows by that
-        // number every iteration.
+        // Each copy is named after the prefab with pooledAmount appended; the prefab keeps its name.
         for (int i = 0; i < pooledAmount; i++)
 
         {
-            objInstantiate.name = objInstantiate.name + pooledAmount;
-
             GameObject obj = (GameObject)Instantiate(objInstantiate);
+
+            obj.name = objInstantiate.name + pooledAmount;
 
             obj.SetActive(false);
 
