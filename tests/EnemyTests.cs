@@ -82,7 +82,13 @@ public class EnemyTests : GameTest
         Assert.True(At(one.transform).x > At(first).x + 0.5f);
         Assert.True(At(two.transform).x > At(second).x + 0.5f);
         Assert.True(At(spell.transform).x < 6);
-        Engine.Step(1);
+        // The enemies turn at their patrol end; shots already flying keep their way.
+        float oneX = At(one.transform).x, twoX = At(two.transform).x;
+        first.GetComponent<Rigidbody>().position = second.GetComponent<Rigidbody>().position = new Vector3(61, 0, 0);
+        Engine.Step(0.3f);
+        Assert.Equal(270, Yaw(first), 1);
+        Assert.True(At(one.transform).x > oneX + 0.5f && At(two.transform).x > twoX + 0.5f);
+        Engine.Step(0.7f);
         Assert.False(one.activeSelf || two.activeSelf);
         Assert.True(At(spell.transform).x > 7);
     }
@@ -90,8 +96,12 @@ public class EnemyTests : GameTest
     [Fact]
     public void BulletHitsCostHealthAndKill()
     {
-        Enemy1 enemy = null;
-        Level(more: core => enemy = Scenes.Enemy1(8, 60, core.player.gameObject));
+        Enemy1 enemy = null, other = null;
+        Level(more: core =>
+        {
+            enemy = Scenes.Enemy1(8, 60, core.player.gameObject);
+            other = Scenes.Enemy1(30, 60, core.player.gameObject);
+        });
         Hit(At(enemy) + Vector3.up);
         Assert.True(enemy.myCanvas.activeSelf);
         Assert.Equal(0.65f, enemy.healthBar.fillAmount, 2);
@@ -102,6 +112,8 @@ public class EnemyTests : GameTest
         Assert.Equal(0, enemy.healthBar.fillAmount);
         Assert.NotNull(Active("GoldScript(Clone)"));
         Assert.False(enemy.GetComponent<Collider>().enabled);
+        Assert.True(enemy.GetComponent<Animator>().GetBool("isDead"));
+        Assert.False(other.GetComponent<Animator>().GetBool("isDead"));
         Engine.Step(2);
         Assert.False(enemy.gameObject.activeSelf);
         Assert.NotNull(Active("Explosion(Clone)"));
@@ -119,11 +131,12 @@ public class EnemyTests : GameTest
         });
         Hit(At(mage) + Vector3.up, 16);
         Assert.Equal(150, GameManager.Score);
-        for (int i = 0; i < 3; i++) Hit(At(berry) + Vector3.up);
+        // The fourth shot meets a berry already dying.
+        for (int i = 0; i < 4; i++) Hit(At(berry) + Vector3.up);
         Assert.Equal(450, GameManager.Score);
         Engine.Step(1);
         Assert.False(berry.transform.GetChild(3).gameObject.activeSelf);
-        Assert.NotNull(Active("Explosion(Clone)"));
+        Assert.Single(Named("Explosion(Clone)"));
         Engine.Step(0.8f);
         Assert.False(mage.gameObject.activeSelf);
         Engine.Step(1);
@@ -134,15 +147,17 @@ public class EnemyTests : GameTest
     public void FlyersFollowWaypointsAndTheDragonBreathesFireAndOpensTheDoor()
     {
         GlobinEnemyScript goblin = null;
-        DragonEnemy dragon = null;
+        DragonEnemy dragon = null, other = null;
         Level(45, core =>
         {
             Scenes.Waypoints<WayPointsFirst>("First", 0, 10, 6, 20, 6, 30, 6);
             goblin = Scenes.Goblin(5, 6);
             Scenes.Waypoints<WayPointSecond>("Second", 1, 40, -0.5f, 60, -0.5f);
             dragon = Scenes.Dragon(35, core.player.gameObject);
+            other = Scenes.Dragon(100, core.player.gameObject);
         });
         Engine.Step(2);
+        other.gameObject.SetActive(false);
         Assert.Same(WayPointsFirst.points[1], goblin.target);
         Assert.True(At(goblin).x > 6);
         Assert.Same(WayPointSecond.points[1], dragon.target);
@@ -152,6 +167,7 @@ public class EnemyTests : GameTest
         Assert.True(goblin == null);
         for (int i = 0; i < 15; i++) Hit(At(dragon) + 2 * Vector3.up);
         Assert.True(dragon.Door.GetComponent<Animator>().GetBool("IsOpen"));
+        Assert.False(other.Door.GetComponent<Animator>().GetBool("IsOpen"));
         Engine.Step(2);
         Assert.False(dragon.gameObject.activeSelf);
     }

@@ -26,27 +26,30 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void RetryAndMenuGoOnlyAfterAFinishedAd()
+    public void RetryAndMenuGoOnOnceTheAdIsOver()
     {
         Engine.Scenes[1] = () => Scenes.Fader();
         Engine.Scenes[3] = () => Scenes.Base();
         SceneManager.LoadScene(3);
-        Engine.Step(0.1f);
         var manager = GameManager.instance;
-        Object.FindObjectOfType<PauseMenu>().Toogle();
-        Advertisement.result = ShowResult.Skipped;
+        // Before the level's first frame the ad service is not initialised, so no ad is ready.
         Object.FindObjectOfType<PauseMenu>().Retry();
-        Object.FindObjectOfType<PauseMenu>().Menu();
-        Engine.Step(1.5f);
-        Assert.Same(manager, GameManager.instance);
-        Assert.Equal(0, Time.timeScale);
-        Advertisement.result = ShowResult.Finished;
-        Object.FindObjectOfType<PauseMenu>().Retry();
-        Assert.Equal(1, Time.timeScale);
         Engine.Step(1.1f);
-        Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
         Assert.NotSame(manager, GameManager.instance);
+        foreach (var result in new[] { ShowResult.Finished, ShowResult.Skipped })
+        {
+            manager = GameManager.instance;
+            Object.FindObjectOfType<PauseMenu>().Toogle();
+            Advertisement.result = result;
+            Object.FindObjectOfType<PauseMenu>().Retry();
+            Assert.Equal(1, Time.timeScale);
+            Engine.Step(1.1f);
+            Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
+            Assert.NotSame(manager, GameManager.instance);
+        }
         LoadLv1.LvlToload = 3;
+        Object.FindObjectOfType<PauseMenu>().Toogle();
+        Advertisement.result = ShowResult.Failed;
         Object.FindObjectOfType<PauseMenu>().Menu();
         Engine.Step(1.1f);
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
@@ -99,13 +102,14 @@ public class MenuTests : GameTest
         Assert.Equal(0.75f, fader.img.color.a, 1);
         Engine.Step(1);
         Assert.Equal(0, fader.img.color.a);
-        fader.FadeToTransparent();
-        Engine.Step(0.5f);
-        Assert.Equal(0.5f, fader.img.color.a, 1);
-        Engine.Step(0.6f);
         fader.FadeToBlack();
         Engine.Step(0.25f);
-        Assert.InRange(fader.img.color.a, 0.7f, 0.8f);
+        Assert.InRange(fader.img.color.a, 0.2f, 0.3f);
+        Engine.Step(1);
+        Assert.Equal(1, fader.img.color.a);
+        fader.FadeToTransparent();
+        Engine.Step(1.1f);
+        Assert.Equal(0, fader.img.color.a);
         fader.FadeTo(4);
         Engine.Step(0.9f);
         Assert.Equal(-1, SceneManager.GetActiveScene().buildIndex);

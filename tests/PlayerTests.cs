@@ -131,11 +131,12 @@ public class PlayerTests : GameTest
         Input.SetAxis("Horizontal", -1);
         Engine.Step(0.05f);
         Input.SetAxis("Horizontal", 0);
-        Input.SetKey(KeyCode.LeftControl, true);
+        // Holding the touch fire button fires once, as holding the key does.
+        c.fire.OnPointerDown(null);
         Engine.Step(0.4f);
         var left = LeftNOPS.Current.pooledObjects.Single(b => b.activeSelf);
         Assert.True(At(left.transform).x < At(c.player).x - 1);
-        Input.SetKey(KeyCode.LeftControl, false);
+        c.fire.OnPointerUp(null);
 
         Input.SetAxis("Horizontal", 1);
         Engine.Step(0.05f);
@@ -143,6 +144,11 @@ public class PlayerTests : GameTest
         Input.SetKey(KeyCode.LeftControl, true);
         Engine.Step(0.3f);
         Assert.Same(bullet, right.Single(b => b.activeSelf));
+        Assert.Equal(3, right.Count);
+        Input.SetKey(KeyCode.LeftControl, false);
+        c.fire.OnPointerDown(null);
+        Engine.Step(0.5f);
+        Assert.Equal(2, right.Count(b => b.activeSelf));
         Assert.Equal(3, right.Count);
     }
 
