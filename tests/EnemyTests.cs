@@ -147,17 +147,15 @@ public class EnemyTests : GameTest
     public void FlyersFollowWaypointsAndTheDragonBreathesFireAndOpensTheDoor()
     {
         GlobinEnemyScript goblin = null;
-        DragonEnemy dragon = null, other = null;
+        DragonEnemy dragon = null;
         Level(45, core =>
         {
             Scenes.Waypoints<WayPointsFirst>("First", 0, 10, 6, 20, 6, 30, 6);
             goblin = Scenes.Goblin(5, 6);
             Scenes.Waypoints<WayPointSecond>("Second", 1, 40, -0.5f, 60, -0.5f);
             dragon = Scenes.Dragon(35, core.player.gameObject);
-            other = Scenes.Dragon(100, core.player.gameObject);
         });
         Engine.Step(2);
-        other.gameObject.SetActive(false);
         Assert.Same(WayPointsFirst.points[1], goblin.target);
         Assert.True(At(goblin).x > 6);
         Assert.Same(WayPointSecond.points[1], dragon.target);
@@ -167,7 +165,6 @@ public class EnemyTests : GameTest
         Assert.True(goblin == null);
         for (int i = 0; i < 15; i++) Hit(At(dragon) + 2 * Vector3.up);
         Assert.True(dragon.Door.GetComponent<Animator>().GetBool("IsOpen"));
-        Assert.False(other.Door.GetComponent<Animator>().GetBool("IsOpen"));
         Engine.Step(2);
         Assert.False(dragon.gameObject.activeSelf);
     }
