@@ -25,7 +25,7 @@ public class BulletFireScript : MonoBehaviour {
         bullets = new List<GameObject>();
         for (int i = 0; i < pooledAmount; i++)
         {
-            GameObject objB = (GameObject)Instantiate(bullet);
+            GameObject objB = Instantiate(bullet);
             objB.SetActive(false);
             bullets.Add(objB);
         }

@@ -88,7 +88,7 @@ public class Enemy1 : MonoBehaviour
         bullets = new List<GameObject>();
         for (int i = 0; i < pooledAmount; i++)
         {
-            GameObject objBullets = (GameObject)Instantiate(bullet);
+            GameObject objBullets = Instantiate(bullet);
             objBullets.SetActive(false);
             bullets.Add(objBullets);
         }

@@ -96,7 +96,7 @@ public class Enemy2 : MonoBehaviour
         bullets = new List<GameObject>();
         for (int i=0; i < pooledAmount; i++)
         {
-            GameObject objB = (GameObject)Instantiate(bullet);
+            GameObject objB = Instantiate(bullet);
             objB.SetActive(false);
             bullets.Add(objB);
         }

@@ -19,7 +19,7 @@ public class EnemyBulletFireScript : MonoBehaviour
         bullets = new List<GameObject>();
         for (int i = 0; i < pooledAmount; i++)
         {
-            GameObject gObj = (GameObject)Instantiate(bullet);
+            GameObject gObj = Instantiate(bullet);
             gObj.SetActive(false);
             bullets.Add(gObj);
         }

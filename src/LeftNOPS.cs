@@ -33,7 +33,7 @@ public class LeftNOPS : MonoBehaviour
         for (int i = 0; i < pooledAmount; i++)
         {
             // Names the copy after the prefab with pooledAmount appended; the prefab keeps its name.
-            GameObject obj = (GameObject)Instantiate(objInstantiate);
+            GameObject obj = Instantiate(objInstantiate);
             obj.name = objInstantiate.name + pooledAmount;
             obj.SetActive(false);
             pooledObjects.Add(obj);
@@ -55,7 +55,7 @@ public class LeftNOPS : MonoBehaviour
         if (willGrow)
         {
 
-            GameObject obj = (GameObject)Instantiate(objInstantiate);
+            GameObject obj = Instantiate(objInstantiate);
             pooledObjects.Add(obj);
             return obj;
         }

@@ -46,7 +46,7 @@ public class MageScript : MonoBehaviour
         bullets = new List<GameObject>();
         for (int i = 0; i < pooledAmount; i++)
         {
-            GameObject objB = (GameObject)Instantiate(bullet);
+            GameObject objB = Instantiate(bullet);
             objB.SetActive(false);
             bullets.Add(objB);
         }

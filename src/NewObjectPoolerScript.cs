@@ -60,7 +60,7 @@ public sealed class NewObjectPoolerScript : MonoBehaviour
         for (int i = 0; i < pooledAmount; i++)
 
         {
-            GameObject obj = (GameObject)Instantiate(objInstantiate);
+            GameObject obj = Instantiate(objInstantiate);
 
             obj.name = objInstantiate.name + pooledAmount;
 
@@ -98,7 +98,7 @@ public sealed class NewObjectPoolerScript : MonoBehaviour
 
         {
 
-            GameObject obj = (GameObject)Instantiate(objInstantiate);
+            GameObject obj = Instantiate(objInstantiate);
 
             pooledObjects.Add(obj);
 
