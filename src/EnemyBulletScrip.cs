@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class EnemyBulletScrip : MonoBehaviour
 {
-    Rigidbody Robj1;
+    Rigidbody rb;
     public float speed = 1f;
     float direzione;
  
     void Start()
     {
-        Robj1 = GetComponent<Rigidbody>();
+        rb = GetComponent<Rigidbody>();
     }
     void OnEnable()
     {
@@ -20,10 +20,10 @@ public class EnemyBulletScrip : MonoBehaviour
     {
       // Values of direzione other than 1 or -1 keep the last velocity.
       if(direzione == 1){
-          Robj1.velocity = new Vector3(speed * 1f, 0, 0);
+          rb.velocity = new Vector3(speed * 1f, 0, 0);
       }
       else if(direzione == -1){
-        Robj1.velocity = new Vector3(speed * -1f, 0, 0);
+        rb.velocity = new Vector3(speed * -1f, 0, 0);
       }
     }   
 

@@ -35,13 +35,13 @@ public class PendulumNew : MonoBehaviour
     {
         transform.position = AcPoint;
 
-        Vector3 _nomrl = -transform.up;    
-        Vector3 _g = -9.81f * Vector3.up;
+        Vector3 _normal = -transform.up;    
+        Vector3 _gravity = -9.81f * Vector3.up;
 
         // Removes the gravity component along -up, leaving the tangential part that drives the
         // swing.
-        Vector3 _gp = _g - (Vector3.Dot(_nomrl, _g)) * _nomrl;
+        Vector3 _tangent = _gravity - (Vector3.Dot(_normal, _gravity)) * _normal;
 
-        this.RBody.AddForceAtPosition(_gp, GravityPoint.position);
+        this.RBody.AddForceAtPosition(_tangent, GravityPoint.position);
     }
 }
