@@ -356,8 +356,6 @@ public class PlayerController : MonoBehaviour
 
         float inputH = Input.GetAxis("Horizontal");
 
-        float inputV = Input.GetAxis("Vertical");
-
  
 
         if (!pressedFire)
@@ -368,11 +366,7 @@ public class PlayerController : MonoBehaviour
 
             movement = new Vector3((inputH + joystick.Horizontal) * moveSpeed, 0, 0);
 
-            Vector3 position = transform.position;
-
-            Vector3 velocity = position + movement;
-
-            rb.MovePosition(velocity);
+            rb.MovePosition(transform.position + movement);
 
         }
 
