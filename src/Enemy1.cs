@@ -79,12 +79,12 @@ public class Enemy1 : MonoBehaviour
         destinazione = new Vector3(dest, 0f, 0f);
         posizioneStart = transform.position;
 
-        posizioneRay = new Vector3(0, 1, 0);
+        posizioneRay = Vector3.up;
         
 
         anim = GetComponent<Animator>();
 
-        pointOfFire = new Vector3(0, 1, 0);
+        pointOfFire = Vector3.up;
         bullets = new List<GameObject>();
         for (int i = 0; i < pooledAmount; i++)
         {
@@ -139,7 +139,7 @@ public class Enemy1 : MonoBehaviour
 
         else if(direzione == -1)
         {
-            bullet.transform.localEulerAngles = new Vector3(0, 0, 0);
+            bullet.transform.localEulerAngles = Vector3.zero;
         }
            
     }
@@ -157,7 +157,7 @@ public class Enemy1 : MonoBehaviour
                 if (lancia_dx)
                 {
                     bullets[i].transform.position = transform.position + pointOfFire;
-                    bullets[i].transform.rotation = Quaternion.Euler(new Vector3(0, 0, 180));
+                    bullets[i].transform.rotation = Quaternion.Euler(0, 0, 180);
                     bullets[i].SetActive(true);
                     if (myAudio)
                     {
@@ -170,7 +170,7 @@ public class Enemy1 : MonoBehaviour
                 else
                 {
                     bullets[i].transform.position = transform.position + pointOfFire;
-                    bullets[i].transform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
+                    bullets[i].transform.rotation = Quaternion.identity;
                     bullets[i].SetActive(true);
                     if (myAudio)
                     {

@@ -88,11 +88,11 @@ public class Enemy2 : MonoBehaviour
 
         destinazione = new Vector3(dest, 0, 0);
         posizioneStart = transform.position;
-        posizioneRay = new Vector3(0, 1, 0);
+        posizioneRay = Vector3.up;
 
         anim = GetComponent<Animator>();
 
-        pointOfFire = new Vector3(0, 1, 0);
+        pointOfFire = Vector3.up;
         bullets = new List<GameObject>();
         for (int i=0; i < pooledAmount; i++)
         {
@@ -150,7 +150,7 @@ public class Enemy2 : MonoBehaviour
         else if (direzione == -1)
         {
             //Erano dentro il muro non visibili
-            bullet.transform.localEulerAngles = new Vector3(0, 0, 0);
+            bullet.transform.localEulerAngles = Vector3.zero;
         }
     }
 
@@ -176,7 +176,7 @@ public class Enemy2 : MonoBehaviour
                 else
                 {
                     bullets[i].transform.position = transform.position + pointOfFire;
-                    bullets[i].transform.rotation = Quaternion.Euler(0, 0, 0);
+                    bullets[i].transform.rotation = Quaternion.identity;
                     bullets[i].SetActive(true);
                     if (myAudio)
                     {

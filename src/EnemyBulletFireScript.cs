@@ -15,7 +15,7 @@ public class EnemyBulletFireScript : MonoBehaviour
     void Start()
     {
       
-        pointOfFire = new Vector3(0, 1, 0);
+        pointOfFire = Vector3.up;
         bullets = new List<GameObject>();
         for (int i = 0; i < pooledAmount; i++)
         {

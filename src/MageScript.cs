@@ -71,7 +71,7 @@ public class MageScript : MonoBehaviour
             {
                 bullets[i].transform.position = transform.position + pointOfFire;
                 // Rotation is always identity, whatever the mage's facing.
-                bullets[i].transform.rotation = Quaternion.Euler(0, 0, 0);
+                bullets[i].transform.rotation = Quaternion.identity;
                 bullets[i].SetActive(true);
                 break;
             }
