@@ -6,7 +6,7 @@ public class EnemyBulletDestroy : MonoBehaviour
 
     private void OnEnable()
     {
-        Invoke((nameof(Destroy)), timeToKill);
+        Invoke(nameof(Destroy), timeToKill);
     }
 
     private void Destroy()

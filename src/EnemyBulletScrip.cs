@@ -20,10 +20,10 @@ public class EnemyBulletScrip : MonoBehaviour
     {
       // Values of direzione other than 1 or -1 keep the last velocity.
       if(direzione == 1){
-          rb.velocity = new Vector3(speed * 1f, 0, 0);
+          rb.velocity = new Vector3(speed, 0, 0);
       }
       else if(direzione == -1){
-        rb.velocity = new Vector3(speed * -1f, 0, 0);
+        rb.velocity = new Vector3(-speed, 0, 0);
       }
     }   
 
