@@ -192,7 +192,7 @@ public class Enemy1 : MonoBehaviour
                 transform.GetChild(0).gameObject.SetActive(true);
             }
 
-            // Each bullet removes 35 of 100 health, so the fourth hit (100 to -40) triggers
+            // Each bullet removes 35 of 100 health, so the third hit (100 to -5) triggers
             // EnemyDead.
             if (health > 0)
             {
